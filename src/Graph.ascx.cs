@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using IBM.TUAM.AccessControl;
 using IBM.TUAM.Configuration;
-using IBM.TUAM.Resources;
 using IBM.TUAM.Data;
 using IBM.TUAM.Reporting;
 using IBM.TUAM.Messages;

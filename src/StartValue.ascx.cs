@@ -14,7 +14,7 @@ using IBM.TUAM.Common;
 public partial class parameters_StartValue : ReportParameterControl
 {
     // maximum character, i.e Z for asccessing starting from AA ... ZZ
-    char maxChar = ConfigurationSettings.Current.LastSortedSequenceCharacter;
+    char maxChar = IBM.TUAM.Common.ConfigurationSettings.Current.LastSortedSequenceCharacter;
 
     /// <summary>
     /// On first load, restore both bounds exactly as saved. The saved end value has its padding

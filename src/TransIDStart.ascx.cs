@@ -14,7 +14,7 @@ using IBM.TUAM.Common;
 public partial class parameters_TransIDStart : ReportParameterControl
 {
     // maximum character, i.e Z for asccessing starting from AA ... ZZ
-    char maxChar = ConfigurationSettings.Current.LastSortedSequenceCharacter;
+    char maxChar = IBM.TUAM.Common.ConfigurationSettings.Current.LastSortedSequenceCharacter;
 
     protected void Page_Load(object sender, EventArgs e)
     {
