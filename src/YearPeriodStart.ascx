@@ -1,0 +1,14 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="YearPeriodStart.ascx.cs" Inherits="parameters_YearPeriodStart" %>
+<table>
+    <tr>
+        <td>Year</td>
+        <td><asp:DropDownList ID="YearList" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>Period</td>
+        <td>
+            <asp:DropDownList ID="PeriodList" runat="server" />
+            <asp:CustomValidator ID="CustomValidator" runat="server" Display="Dynamic" Text="*" OnServerValidate="CustomValidator_ServerValidate" />
+        </td>
+    </tr>
+</table>

@@ -1,0 +1,10 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="year.ascx.cs" Inherits="parameters_year" %>
+<table>
+    <tr>
+        <td>Year</td>
+        <td>
+            <asp:DropDownList ID="YearList" runat="server" />
+            <asp:CustomValidator ID="CustomValidator" runat="server" Display="Dynamic" Text="*" OnServerValidate="CustomValidator_ServerValidate" />
+        </td>
+    </tr>
+</table>
