@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="DetailLoadTracking.ascx.cs" Inherits="parameters_DetailLoadTracking" %>
+<table>
+    <tr>
+        <td>Load tracking</td>
+        <td><asp:DropDownList ID="DetailLoadTrackingList" runat="server" /></td>
+    </tr>
+</table>

@@ -1,0 +1,10 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="RateCode.ascx.cs" Inherits="parameters_RateCode" %>
+<table>
+    <tr>
+        <td><asp:Label ID="RateCodeLabel" runat="server" /></td>
+        <td>
+            <asp:DropDownList ID="RateCodeList" runat="server" />
+            <asp:RequiredFieldValidator ID="RateCodeListRequired" runat="server" ControlToValidate="RateCodeList" Display="Dynamic" Text="*" />
+        </td>
+    </tr>
+</table>

@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="RateGroup.ascx.cs" Inherits="parameters_RateGroup" %>
+<table>
+    <tr>
+        <td><asp:Label ID="RateGroupLabel" runat="server" /></td>
+        <td><asp:DropDownList ID="RateGroupList" runat="server" /></td>
+    </tr>
+</table>
