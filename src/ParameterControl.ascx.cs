@@ -60,8 +60,8 @@ public class parameters_ParameterControl : IBM.TUAM.Reporting.ReportParameterCon
                     foreach (string key in ParameterInfo.ParamValidValues.Keys)
                         ParameterDropDown.Items.Add(new ListItem(key, ParameterInfo.ParamValidValues[key].ToString()));
                 }
-                // Defaults are applied here, but the profile value assigned below replaces this
-                // selection.
+                // Defaults are applied here; a value stored in the profile, assigned below,
+                // replaces this selection.
                 if (ParameterInfo.HasDefault)
                 {
                     if (ParameterInfo.MultiValue)
@@ -89,11 +89,13 @@ public class parameters_ParameterControl : IBM.TUAM.Reporting.ReportParameterCon
                 ParameterDropDown.Visible = false;
             }
             Prompt = ParameterInfo.Prompt;
+            // Nothing stored for the parameter keeps the defaults.
+            if (Page.User.Profile.GetItem(ParameterInfo.Name).Length == 0)
+                return;
             if (ParameterInfo.MultiValue)
             {
                 // The profile stores multi-value choices as one comma-joined string, so a value
-                // that itself contains a comma does not round-trip. Empty entries are dropped, so
-                // an empty profile item clears the selection.
+                // that itself contains a comma does not round-trip. Empty entries are dropped.
                 string userValue = Page.User.Profile.GetItem(ParameterInfo.Name);
                 Values = userValue.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             }

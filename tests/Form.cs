@@ -77,15 +77,21 @@ namespace Parameters.Tests
         }
 
         /// <summary>
-        /// Posts the form as an AutoPostBack list or a button of the controls does.
+        /// Posts the form as a button of the controls does, or as an AutoPostBack list or a
+        /// calendar does, with the event's argument.
         /// </summary>
-        public Task<Form> Post(string name, string buttonValue = null)
+        public Task<Form> Post(string name, string buttonValue = null, string argument = "")
         {
             var posted = fields.Where(field => field.Key != "__EVENTTARGET" && field.Key != "__EVENTARGUMENT").ToList();
             if (buttonValue != null)
+            {
                 posted.Add(new KeyValuePair<string, string>(name, buttonValue));
+            }
             else
+            {
                 posted.Add(new KeyValuePair<string, string>("__EVENTTARGET", name));
+                posted.Add(new KeyValuePair<string, string>("__EVENTARGUMENT", argument));
+            }
             return PostFields(posted);
         }
 
