@@ -30,13 +30,8 @@ namespace Parameters.Tests
                 page = await page.Set(Structure, structure).Post(Structure);
             // Only a change of the level posts it, so another level goes first where it is shown.
             if (page.Value(Level) == level)
-                page = await page.Set(Level, page.ListOptions(Level).Select(o => o.Split('=')[0]).First(o => o != level)).Post(Level);
+                page = await page.Set(Level, page.OptionValues(Level).First(value => value != level)).Post(Level);
             return await page.Set(Level, level).Post(Level);
-        }
-
-        private static string[] Codes(Form page, string list)
-        {
-            return page.ListOptions(list).Select(option => option.Split('=')[0]).ToArray();
         }
 
         [Fact]
@@ -93,11 +88,11 @@ namespace Parameters.Tests
         public async Task ALevelChangeRebuildsTheAccountListsUpToTheSelectionLevel()
         {
             var page = await Choose("codes-user", "Standard", "1,2,2,4,6,0,1");
-            Assert.Equal(new[] { "  ", "AA", "AB", "Custom" }, Codes(page, StartList));
-            Assert.Equal(new[] { "AA", "AB", "ZZZ", "Custom" }, Codes(page, EndList));
+            Assert.Equal(new[] { "  ", "AA", "AB", "Custom" }, page.OptionValues(StartList));
+            Assert.Equal(new[] { "AA", "AB", "ZZZ", "Custom" }, page.OptionValues(EndList));
 
             page = await page.Set(StartList, "AB").Set(Level, "1,6,4,0,0,0,3").Post(Level);
-            Assert.Equal(new[] { "      ", "AA", "AA10", "AA20", "AB", "AB10", "EUR", "Custom" }, Codes(page, StartList));
+            Assert.Equal(new[] { "      ", "AA", "AA10", "AA20", "AB", "AB10", "EUR", "Custom" }, page.OptionValues(StartList));
             Assert.Equal("AB", page.Value(StartList));
             Assert.Equal("ZZZZZZZ", page.Value(EndList));
         }

@@ -26,7 +26,7 @@ namespace Parameters.Tests
         /// </summary>
         private static string Item(Form page, string keyword)
         {
-            return page.ListOptions(Range).Select(option => option.Split('=')[0]).Single(value => value.EndsWith("||" + keyword));
+            return page.OptionValues(Range).Single(value => value.EndsWith("||" + keyword));
         }
 
         private static DateTime Date(string text)

@@ -123,6 +123,11 @@ namespace Parameters.Tests
             return Options(select.Groups[1].Value).Select(o => (o.Disabled ? "!" : "") + o.Value + "=" + o.Text).ToArray();
         }
 
+        public string[] OptionValues(string name)
+        {
+            return ListOptions(name).Select(option => option.TrimStart('!').Split('=')[0]).ToArray();
+        }
+
         /// <summary>
         /// What Run listed for the report, name to value.
         /// </summary>

@@ -16,16 +16,11 @@ namespace Parameters.Tests
             return Form.Get(query + "&user=identifier-rates");
         }
 
-        private static string[] Values(Form page, string list)
-        {
-            return page.ListOptions(list).Select(option => option.Split('=')[0]).ToArray();
-        }
-
         [Fact]
         public async Task AllIdent1RequiresARealFirstIdentifierAndOffersNotUsedForTheOthers()
         {
             var page = await Get("parameters=AllIdent1");
-            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Values(page, "AllIdent1$AllIdent1List"));
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, page.OptionValues("AllIdent1$AllIdent1List"));
             Assert.Equal("0=Not used", page.ListOptions("AllIdent1$AllIdent5List")[0]);
 
             var run = await page.Set("AllIdent1$AllIdent1List", "3").Set("AllIdent1$AllIdent2List", "4").Set("AllIdent1$AllIdent5List", "0").Run();
@@ -39,8 +34,8 @@ namespace Parameters.Tests
         public async Task Ident1OffersTheRateCodesIdentifiersAfterTheDates()
         {
             var page = await Get("parameters=Ident1&RateCode=CPUHRS");
-            Assert.Equal(new[] { "998", "999", "1", "2", "3" }, Values(page, "Ident1$Ident1List"));
-            Assert.Equal(new[] { "0", "998", "999", "1", "2", "3" }, Values(page, "Ident1$Ident2List"));
+            Assert.Equal(new[] { "998", "999", "1", "2", "3" }, page.OptionValues("Ident1$Ident1List"));
+            Assert.Equal(new[] { "0", "998", "999", "1", "2", "3" }, page.OptionValues("Ident1$Ident2List"));
 
             var run = await page.Set("Ident1$Ident1List", "2").Set("Ident1$Ident2List", "999").Run();
             Assert.Equal("2", run.Report["Ident1"]);
@@ -67,9 +62,9 @@ namespace Parameters.Tests
         [Fact]
         public async Task IdentNumberOffersTheRateGroupsIdentifiersAndRequiresOne()
         {
-            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, Values(await Get("parameters=IdentNumber&RateGroupNumber=x"), "IdentNumber$IdentifierList"));
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, (await Get("parameters=IdentNumber&RateGroupNumber=x")).OptionValues("IdentNumber$IdentifierList"));
             var page = await Get("parameters=IdentNumber&RateGroupNumber=2");
-            Assert.Equal(new[] { "2", "4" }, Values(page, "IdentNumber$IdentifierList"));
+            Assert.Equal(new[] { "2", "4" }, page.OptionValues("IdentNumber$IdentifierList"));
             var run = await page.Set("IdentNumber$IdentifierList", "4").Run();
             Assert.Equal("4", run.Report["IdentNumber"]);
             Assert.Equal("4", (await Get("parameters=IdentNumber&RateGroupNumber=2")).Value("IdentNumber$IdentifierList"));
@@ -94,7 +89,7 @@ namespace Parameters.Tests
         public async Task RateCodeS1OffersNotUsedAfterTheFirst()
         {
             var page = await Get("parameters=RateCodeS1");
-            Assert.Equal(new[] { "CPUHRS", "DISKGB", "JOBS", "MEMGB" }, Values(page, "RateCodeS1$RateCode1List"));
+            Assert.Equal(new[] { "CPUHRS", "DISKGB", "JOBS", "MEMGB" }, page.OptionValues("RateCodeS1$RateCode1List"));
             Assert.Equal("0=Not used", page.ListOptions("RateCodeS1$RateCode4List")[0]);
             var run = await page.Set("RateCodeS1$RateCode1List", "MEMGB").Set("RateCodeS1$RateCode2List", "DISKGB").Run();
             Assert.Equal(new[] { "MEMGB", "DISKGB", "0", "0", "0" }, Enumerable.Range(1, 5).Select(i => run.Report["RateCodeS" + i]));
@@ -130,10 +125,10 @@ namespace Parameters.Tests
             var page = await Get("parameters=RateGroup4DetRpts,Identifier");
             if (page.Value(Group) != "1")
                 page = await page.Set(Group, "1").Post(Group);
-            Assert.Equal(new[] { "1", "2", "3", "5" }, Values(page, "RateGroup4DetRpts$IdentifierList"));
+            Assert.Equal(new[] { "1", "2", "3", "5" }, page.OptionValues("RateGroup4DetRpts$IdentifierList"));
 
             page = await page.Set(Group, "2").Post(Group);
-            Assert.Equal(new[] { "2", "4" }, Values(page, "RateGroup4DetRpts$IdentifierList"));
+            Assert.Equal(new[] { "2", "4" }, page.OptionValues("RateGroup4DetRpts$IdentifierList"));
             var run = await page.Set("RateGroup4DetRpts$IdentifierList", "4").Run();
             Assert.Equal("4", run.Report["Identifier"]);
             Assert.Equal("Storage", run.Report["GroupTitle"]);
@@ -148,7 +143,7 @@ namespace Parameters.Tests
         public async Task DetailLoadTrackingKeepsTheChosenEntry()
         {
             var page = await Get("parameters=DetailLoadTracking");
-            Assert.Equal(new[] { "101", "102", "103" }, Values(page, "DetailLoadTracking$DetailLoadTrackingList"));
+            Assert.Equal(new[] { "101", "102", "103" }, page.OptionValues("DetailLoadTracking$DetailLoadTrackingList"));
             Assert.StartsWith("102=102 WINDISK ", page.ListOptions("DetailLoadTracking$DetailLoadTrackingList")[1]);
             var run = await page.Set("DetailLoadTracking$DetailLoadTrackingList", "103").Run();
             Assert.Equal("103", run.Report["DetailLoadTracking"]);
