@@ -82,6 +82,7 @@ namespace Parameters.Tests
         {
             var page = await Get("VarDateStart", "variance-user");
             Assert.Equal(new[] { "1=Last month", "2=Last year" }, page.ListOptions("VarDateStart$CompareList"));
+            Assert.Equal("1=January", page.ListOptions("VarDateStart$MonthList")[0]);
             var run = await page.Set("VarDateStart$YearList", "2024").Set("VarDateStart$MonthList", "3").Set("VarDateStart$CompareList", compare).Run();
             Assert.Equal("2024", run.Report["Year"]);
             Assert.Equal("3", run.Report["Month"]);
