@@ -66,11 +66,8 @@ namespace IBM.TUAM.Data
         public static DataTable SelectIdentifiers(int rateGroupId)
         {
             List<string> rateCodes = new List<string>();
-            foreach (DataRow row in Table("Rate").Rows)
-            {
-                if (row["RateGroupID"].Equals(rateGroupId))
-                    rateCodes.Add(row["RateCode"].ToString());
-            }
+            foreach (DataRow row in SelectUsedRates(rateGroupId).Rows)
+                rateCodes.Add(row["RateCode"].ToString());
             return SelectIdentifiers(rateCodes);
         }
 
