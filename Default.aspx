@@ -9,7 +9,7 @@
         <asp:PlaceHolder ID="ParameterPlaceHolder" runat="server" />
         <asp:ValidationSummary ID="ValidationSummary" runat="server" />
         <asp:Button ID="RunButton" runat="server" Text="Run" OnClick="RunButton_Click" />
-        <asp:BulletedList ID="ReportValues" runat="server" />
+        <asp:BulletedList ID="ReportValues" runat="server" EnableViewState="false" />
         <asp:BulletedList ID="ReportLinks" runat="server" DisplayMode="HyperLink" />
     </form>
 </body>

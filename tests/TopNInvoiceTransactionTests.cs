@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -20,8 +21,13 @@ namespace Parameters.Tests
             Assert.Equal("INV-42", run.Report["InvoiceNumber"]);
             Assert.Equal("R", run.Report["TransactionType"]);
 
+            var second = await run.Set("TopN$TextBoxTopN", "3").Run();
+            string list = Regex.Match(second.Html, @"<ul id=""ReportValues"">(.*?)</ul>", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Equal(3, Regex.Matches(list, "<li>").Count);
+            Assert.Equal("3", second.Report["TopN"]);
+
             var again = await Form.Get(Query + "topn-restore");
-            Assert.Equal("7", again.Value("TopN$TextBoxTopN"));
+            Assert.Equal("3", again.Value("TopN$TextBoxTopN"));
             Assert.Equal("INV-42", again.Value("InvoiceNumber$InvoiceNumberTextBox"));
             Assert.Equal("R", again.Value("TransactionType$TransactionTypeList"));
         }
