@@ -31,6 +31,7 @@ namespace Parameters.Tests
         [InlineData("Threshold", "ParameterTextBox", "2.5")]
         [InlineData("MaxRows", "ParameterTextBox", "25")]
         [InlineData("Title", "ParameterTextBox", "Quarterly report")]
+        [InlineData("Projects", "ParameterTextBox", "P-100")]
         public async Task EachKindGivesItsValuesAndIsRestored(string name, string control, string values)
         {
             var run = await (await Get(name)).Set(name + "$" + control, values.Split(',')).Run();
