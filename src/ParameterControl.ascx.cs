@@ -95,9 +95,12 @@ public class parameters_ParameterControl : IBM.TUAM.Reporting.ReportParameterCon
             if (ParameterInfo.MultiValue)
             {
                 // The profile stores multi-value choices as one comma-joined string, so a value
-                // that itself contains a comma does not round-trip. Empty entries are dropped.
+                // that itself contains a comma does not round-trip. Empty entries are dropped, and
+                // a value of commas alone keeps the defaults.
                 string userValue = Page.User.Profile.GetItem(ParameterInfo.Name);
-                Values = userValue.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                string[] userValues = userValue.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (userValues.Length > 0)
+                    Values = userValues;
             }
             else
             {

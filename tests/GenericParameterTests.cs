@@ -49,7 +49,8 @@ namespace Parameters.Tests
         [Theory]
         [InlineData("Threshold", "abc")]
         [InlineData("MaxRows", "2.5")]
-        public async Task NumberTextThatDoesNotParseIsNotRestored(string name, string text)
+        [InlineData("Projects", ",")]
+        public async Task TextThatGivesNoValueIsNotRestored(string name, string text)
         {
             await (await Get(name)).Set(name + "$ParameterTextBox", text).Run();
             Assert.Equal("", (await Get(name)).Value(name + "$ParameterTextBox"));
