@@ -86,8 +86,8 @@ function OnClientListChanged(srcId, textId)
         {
             // Padding is trimmed before saving so the profile holds the bare code; LoadData treats
             // an all-padding value as no selection.
-            Page.User.Profile.AccountCodeStart = RemoveTrailingCharaters(this.AccountCodeStart, minChar);
-            Page.User.Profile.AccountCodeEnd = RemoveTrailingCharaters(this.AccountCodeEnd, maxChar);
+            Page.User.Profile.AccountCodeStart = RemoveTrailingCharacters(this.AccountCodeStart, minChar);
+            Page.User.Profile.AccountCodeEnd = RemoveTrailingCharacters(this.AccountCodeEnd, maxChar);
         }
     }
 
@@ -105,7 +105,7 @@ function OnClientListChanged(srcId, textId)
     /// Strips every trailing occurrence of match, e.g. "AB  " with ' ' gives "AB"; a value made
     /// only of match, or empty, gives "".
     /// </summary>
-    private string RemoveTrailingCharaters(string value, char match)
+    private string RemoveTrailingCharacters(string value, char match)
     {
         char[] chars = value.ToCharArray();
         for (int j = chars.Length - 1; j > -1; j--)
@@ -153,7 +153,7 @@ function OnClientListChanged(srcId, textId)
         }
 
         // Lowest entry is spaces padded to the account length, so it sorts before any real code.
-        AccountStartList.Items.Add(new ListItem(WebLabels.LowestAccount, "".PadRight(Page.User.Profile.AccountLength, minChar))); ;
+        AccountStartList.Items.Add(new ListItem(WebLabels.LowestAccount, "".PadRight(Page.User.Profile.AccountLength, minChar)));
         System.Data.DataTable clientCodes = DataCollection.GetClientListForUser(Page.User.Name, clientLevel);
         foreach (System.Data.DataRow dr in clientCodes.Rows)
         {
@@ -178,7 +178,7 @@ function OnClientListChanged(srcId, textId)
         AccountEndList.Items.Add(new ListItem(WebLabels.Custom));
 
         //Initialize List and Text with existing Values
-        if (!string.IsNullOrEmpty(RemoveTrailingCharaters(accountCodeStart, minChar)))
+        if (!string.IsNullOrEmpty(RemoveTrailingCharacters(accountCodeStart, minChar)))
         {
             ListItem cstStart = AccountStartList.Items.FindByValue(WebLabels.Custom);
             ListItem found = AccountStartList.Items.FindByValue(accountCodeStart);
@@ -202,7 +202,7 @@ function OnClientListChanged(srcId, textId)
             AccountStartList.SelectedIndex = 0;
             AccountStartText.Text = "";
         }
-        if (!string.IsNullOrEmpty(RemoveTrailingCharaters(accountCodeEnd, maxChar)))
+        if (!string.IsNullOrEmpty(RemoveTrailingCharacters(accountCodeEnd, maxChar)))
         {
             ListItem cstEnd = AccountEndList.Items.FindByValue(WebLabels.Custom);
             ListItem found = AccountEndList.Items.FindByValue(accountCodeEnd);

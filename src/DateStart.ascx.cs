@@ -130,9 +130,9 @@ public partial class parameters_DateStart : ReportParameterControl
         StringBuilder value = new StringBuilder();
         // Client script: choosing a preset splits its "start||end||keyword" value into the two
         // text boxes, and editing either box selects the last dropdown option.
-        value.Append("\r\nfunction OnDateKeywordSelect(elment, startId, endId) \r\n");
+        value.Append("\r\nfunction OnDateKeywordSelect(element, startId, endId) \r\n");
         value.Append("{\r\n");
-        value.Append("    var dateArray = elment.value.split('||', 2);\r\n");
+        value.Append("    var dateArray = element.value.split('||', 2);\r\n");
         value.Append("    var startItem = document.getElementById(startId);\r\n");
         value.Append("    var endItem = document.getElementById(endId);\r\n");
         value.Append("    \r\n");
