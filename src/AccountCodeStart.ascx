@@ -1,12 +1,12 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="AccountCodeStart.ascx.cs" Inherits="parameters_AccountCodeStart" %>
 <table>
     <tr>
-        <td><asp:Label ID="Label1" runat="server" /></td>
+        <td><asp:Label ID="StartLabel" runat="server" /></td>
         <td><asp:DropDownList ID="AccountStartList" runat="server" /></td>
         <td><asp:TextBox ID="AccountStartText" runat="server" /></td>
     </tr>
     <tr>
-        <td><asp:Label ID="Label2" runat="server" /></td>
+        <td><asp:Label ID="EndLabel" runat="server" /></td>
         <td><asp:DropDownList ID="AccountEndList" runat="server" /></td>
         <td><asp:TextBox ID="AccountEndText" runat="server" /></td>
     </tr>

@@ -30,8 +30,8 @@ public partial class parameters_AccountCodeStart : ReportParameterControl
     {
         if (!Page.IsPostBack)
         {
-            Label1.Text = WebLabels.AccountCodeStartLabel;
-            Label2.Text = WebLabels.AccountCodeEndLabel;
+            StartLabel.Text = WebLabels.AccountCodeStartLabel;
+            EndLabel.Text = WebLabels.AccountCodeEndLabel;
             LoadData();
         }
         // Add Client Side script to keep list and text controls in sync.

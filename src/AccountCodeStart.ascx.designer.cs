@@ -6,10 +6,10 @@
 
 public partial class parameters_AccountCodeStart
 {
-    protected global::System.Web.UI.WebControls.Label Label1;
+    protected global::System.Web.UI.WebControls.Label StartLabel;
     protected global::System.Web.UI.WebControls.DropDownList AccountStartList;
     protected global::System.Web.UI.WebControls.TextBox AccountStartText;
-    protected global::System.Web.UI.WebControls.Label Label2;
+    protected global::System.Web.UI.WebControls.Label EndLabel;
     protected global::System.Web.UI.WebControls.DropDownList AccountEndList;
     protected global::System.Web.UI.WebControls.TextBox AccountEndText;
 }

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 /// </summary>
 public class parameters_DateDrilldown : IBM.TUAM.Reporting.ReportParameterControl
 {
-    protected Label Label1;
+    protected Label DateDrillDownLabel;
     protected CheckBox DateDrillDownCheckBox;
 
     protected void Page_Load(object sender, EventArgs e)

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="Graph.ascx.cs" Inherits="parameters_Graph" %>
 <table>
     <tr>
-        <td><asp:Label ID="Label1" runat="server" Text="Graph" /></td>
+        <td><asp:Label ID="GraphLabel" runat="server" Text="Graph" /></td>
         <td>
             <asp:DropDownList ID="GraphList" runat="server">
                 <asp:ListItem Value="Bar" Text="Bar" Selected="True" />

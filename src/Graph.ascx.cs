@@ -14,7 +14,7 @@ using IBM.TUAM.Messages;
 /// </summary>
 public class parameters_Graph : ReportParameterControl
 {
-	protected System.Web.UI.WebControls.Label Label1;
+	protected System.Web.UI.WebControls.Label GraphLabel;
 	protected System.Web.UI.WebControls.DropDownList GraphList;
 	#region Properties
 	
