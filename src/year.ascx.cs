@@ -35,14 +35,14 @@ public partial class parameters_year : ReportParameterControl
         int selectedYear = Page.User.Profile.Year;
         // The list runs from 1998 to next year; a stored year outside that range leaves the first
         // item selected.
-        int firstYear = 1998;
-        while (firstYear <= DateTime.Today.Year + 1)
+        int year = 1998;
+        while (year <= DateTime.Today.Year + 1)
         {
-            ListItem l = new ListItem(firstYear.ToString());
-            if (firstYear == selectedYear)
+            ListItem l = new ListItem(year.ToString());
+            if (year == selectedYear)
                 l.Selected = true;
             YearList.Items.Add(l);
-            firstYear++;
+            year++;
         }
     }
 
