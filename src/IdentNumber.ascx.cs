@@ -22,11 +22,9 @@ public class parameters_IdentNumber : IBM.TUAM.Reporting.ReportParameterControl
             IdentifierLabel.Text = IBM.TUAM.Messages.WebLabels.Identifier;
             IdentifierListRequired.ErrorMessage = IBM.TUAM.Messages.WebLabels.NoIdentifiersMessage;
             int rateGroupNumber;
-            string rateGroupParam = null;
             // A missing or non-numeric query value falls back to the unfiltered list instead of
             // failing.
-            if (Request.QueryString["RateGroupNumber"] != null)
-                rateGroupParam = Request.QueryString["RateGroupNumber"];
+            string rateGroupParam = Request.QueryString["RateGroupNumber"];
             DataTable identifiers;
             if (rateGroupParam != null && int.TryParse(rateGroupParam, out rateGroupNumber))
                 identifiers = DataCollection.SelectIdentifiers(rateGroupNumber);

@@ -162,7 +162,7 @@ public class parameters_ParameterControl : IBM.TUAM.Reporting.ReportParameterCon
             // array throws here.
             if (ParameterDatePopup.Visible)
             {
-                DateTime tmpDate = DateTime.Today;
+                DateTime tmpDate;
                 // An unparsable date leaves the popup's current date unchanged.
                 if (DateTime.TryParse(value[0], out tmpDate))
                     ParameterDatePopup.Date = tmpDate;
@@ -190,13 +190,13 @@ public class parameters_ParameterControl : IBM.TUAM.Reporting.ReportParameterCon
                 // Parsing uses the current culture, for example "1,5" in a comma-decimal culture.
                 if (ParameterInfo.DataType.Equals(TypeCode.Double))
                 {
-                    double valueDouble = 0;
+                    double valueDouble;
                     if (double.TryParse(value[0], out valueDouble))
                         ParameterTextBox.Text = value[0];
                 }
                 else if (ParameterInfo.DataType.Equals(TypeCode.Int32))
                 {
-                    int valueInt = 0;
+                    int valueInt;
                     if (int.TryParse(value[0], out valueInt))
                         ParameterTextBox.Text = value[0];
                 }

@@ -34,8 +34,7 @@ public partial class parameters_RateGroup4DetRpts : ReportParameterControl
             // Get data for displaying the rate columns.
             if (RateGroupList.SelectedValue != null && RateGroupList.SelectedValue.Trim().Length != 0)
             {
-                int RateGroupID = Convert.ToInt32(RateGroupList.SelectedValue);
-                data = DataCollection.SelectUsedRates(RateGroupID);
+                data = DataCollection.SelectUsedRates(Convert.ToInt32(RateGroupList.SelectedValue));
             }
         }
     }
